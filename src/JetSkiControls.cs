@@ -104,6 +104,8 @@ public class JetSkiControls : MonoBehaviour {
         LightsCheck = true;
         Time.timeScale = 1f;
         count = 0;
+        HurdleCont.Temp = 0;
+        RingInstantiation();
         if (!StartGame && MenuManager.CurrentLevel == 0 && !Hints[0].activeSelf)
         {
             Hints[0].SetActive(true);
