@@ -141,10 +141,9 @@ public class JetSkiControls : MonoBehaviour {
         else if (MenuManager.CurrentLevel == 9)
             TimeLeft += 60.0f;
 
-        // PlayerPrefs.GetFloat returns 0 when the key is missing, so both sources start silent
-        // until the settings have been saved once.
-        ButtonClick.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("IsSound");
-        Music.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("IsMusic");
+        // Both sources play at full volume until the settings have been saved once.
+        ButtonClick.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("IsSound", 1f);
+        Music.GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("IsMusic", 1f);
     }
 
     void Update()
@@ -305,15 +304,14 @@ public class JetSkiControls : MonoBehaviour {
             }
             if (BrakeCheck)
             {
-                // Brake moves speed toward zero by 1 per step, so a fractional speed can cross
-                // over zero and then bounce around it.
+                // Brake moves speed toward zero by 1 per step, and stops at zero without crossing it.
                 if (speed < 0)
                 {
-                    speed += 1;
+                    speed = Mathf.Min(speed + 1, 0);
                 }
                 else if (speed > 0)
                 {
-                    speed -= 1;
+                    speed = Mathf.Max(speed - 1, 0);
                 }
                 else if (speed == 0)
                 {
