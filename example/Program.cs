@@ -149,9 +149,10 @@ public static class Game
                 Engine.Frame();
                 break;
             case "ring":
-                if (RingOut() == null)
+                GameObject ring = RingOut();
+                if (ring == null)
                     return "no ring is out";
-                RingOut().SendMessage("OnTriggerEnter", Ski.GetComponent<Collider>());
+                ring.SendMessage("OnTriggerEnter", Ski.GetComponent<Collider>());
                 Engine.Frame();
                 break;
             default:
