@@ -677,7 +677,7 @@ public class JetSkiControls : MonoBehaviour {
         TurnLeftCheck = false;
     }
     /// <summary>
-    /// Takes effect after the next load, because Start sets the button visibility only once.
+    /// Steering switches at once, and the turn buttons are shown or hidden with it, as Start does.
     /// </summary>
     public void ControlTransfer()
     {
@@ -690,6 +690,8 @@ public class JetSkiControls : MonoBehaviour {
         {
             PlayerPrefs.SetInt("TiltCont", 0);
         }
+        Button1.SetActive(PlayerPrefs.GetInt("TiltCont") != 1);
+        Button2.SetActive(PlayerPrefs.GetInt("TiltCont") != 1);
     }
     public void LoadingPanel()
     {

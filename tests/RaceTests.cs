@@ -114,10 +114,11 @@ public class RaceTests
     }
 
     [Fact]
-    public void ControlTransferShowsInTheButtonsAfterARestart()
+    public void ControlTransferSwitchesTheSteeringAndTheButtonsTogether()
     {
-        Racing();
-        Assert.Contains("buttons shown", Then("click ControlTransfer"));
+        Racing("1 TiltCont=1");
+        Assert.Contains("buttons shown", Then("click Pause", "click ControlTransfer"));
+        Assert.Contains("buttons hidden", Then("click ControlTransfer"));
         Assert.Contains("buttons hidden", Then("click Restart", "wait 0.02"));
         Assert.Contains("buttons shown", Then("click ControlTransfer", "click Restart", "wait 0.02"));
     }
