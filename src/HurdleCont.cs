@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class HurdleCont : MonoBehaviour {
 
-    public static int Temp;
+    public static int Collected;
 
     void OnTriggerEnter(Collider other)
     {
@@ -15,9 +15,9 @@ public class HurdleCont : MonoBehaviour {
         {
             return;
         }
-        Temp += 1;
+        Collected += 1;
         Destroy(gameObject);
-        if (Temp == jetSki.LevelRings[MenuManager.CurrentLevel])
+        if (Collected == jetSki.LevelRings[MenuManager.CurrentLevel])
         {
             jetSki.MissionAccomplished = true;
         }

@@ -104,7 +104,7 @@ public class JetSkiControls : MonoBehaviour {
         LightsCheck = true;
         Time.timeScale = 1f;
         count = 0;
-        HurdleCont.Temp = 0;
+        HurdleCont.Collected = 0;
         RingInstantiation();
         if (!StartGame && MenuManager.CurrentLevel == 0 && !Hints[0].activeSelf)
         {
@@ -163,7 +163,7 @@ public class JetSkiControls : MonoBehaviour {
                 isPaused = false;
             }
         }
-        Collectables.text = HurdleCont.Temp.ToString();
+        Collectables.text = HurdleCont.Collected.ToString();
         // The slerp factor grows with speed, so the needle moves faster toward -80 the faster the
         // ski goes. At speed 25 the factor is 0.0025 per frame.
         if (speed <= 25 && SpeedCheck && speed>2)
@@ -557,7 +557,7 @@ public class JetSkiControls : MonoBehaviour {
     /// </summary>
     void CalculatePoints()
     {
-        int TempVar = 300 + HurdleCont.Temp * 20;
+        int TempVar = 300 + HurdleCont.Collected * 20;
         PlayerPrefs.SetInt("TotalPoints", PlayerPrefs.GetInt("TotalPoints") + TempVar);
     }
 

@@ -12,7 +12,7 @@ public class RaceTests
     {
         PlayerPrefs.DeleteAll();
         MenuManager.CurrentLevel = 0;
-        HurdleCont.Temp = 0;
+        HurdleCont.Collected = 0;
         AdsManager.Instance = new AdsManager();
         Time.timeScale = 1;
         Input.acceleration = default;
