@@ -419,7 +419,7 @@ public class JetSkiControls : MonoBehaviour {
     /// </summary>
     public void RingInstantiation()
     {
-        GameObject currRing= Instantiate(Ring, InsPos[count].position, InsPos[count].rotation);
+        Instantiate(Ring, InsPos[count].position, InsPos[count].rotation);
         count++;
     }
 
@@ -557,8 +557,7 @@ public class JetSkiControls : MonoBehaviour {
     /// </summary>
     void CalculatePoints()
     {
-        int TempVar = 300 + HurdleCont.Collected * 20;
-        PlayerPrefs.SetInt("TotalPoints", PlayerPrefs.GetInt("TotalPoints") + TempVar);
+        PlayerPrefs.SetInt("TotalPoints", PlayerPrefs.GetInt("TotalPoints") + 300 + HurdleCont.Collected * 20);
     }
 
     /// <summary>
@@ -610,8 +609,7 @@ public class JetSkiControls : MonoBehaviour {
     {
         Time.timeScale = 1;
         ButtonClick.GetComponent<AudioSource>().PlayOneShot(Button, 1);
-        int Temp = Application.loadedLevel;
-        UnityEngine.SceneManagement.SceneManager.LoadScene(Temp);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(Application.loadedLevel);
         AdsManager.Instance.HideBanner();
 
     }
