@@ -383,18 +383,18 @@ public class JetSkiControls : MonoBehaviour {
             {
                 // Tilt mode takes over steering from the device's x acceleration. Past ±0.5 it is
                 // nudged toward ±1, and the lean is then 25 degrees per unit.
-                var tempvar = Input.acceleration.x;
+                var accelerationX = Input.acceleration.x;
 
-                if (tempvar < -0.5f && tempvar < 0f)
+                if (accelerationX < -0.5f)
                 {
-                    tempvar = Mathf.Lerp(tempvar, -1f, (Time.deltaTime) / 6f);
+                    accelerationX = Mathf.Lerp(accelerationX, -1f, Time.deltaTime / 6f);
                 }
-                else if (tempvar > 0.5f)
+                else if (accelerationX > 0.5f)
                 {
-                    tempvar = Mathf.Lerp(tempvar, 1f, (Time.deltaTime) / 6f);
+                    accelerationX = Mathf.Lerp(accelerationX, 1f, Time.deltaTime / 6f);
                 }
-                tilt = (-tempvar) * 25f;
-                transform.Rotate(0, tempvar * 1.5f, 0);
+                tilt = -accelerationX * 25f;
+                transform.Rotate(0, accelerationX * 1.5f, 0);
                 child0.transform.localRotation = Quaternion.Slerp(Quaternion.identity, Quaternion.Euler(Vector3.forward * tilt), 100 * Time.deltaTime);
 
             }
